@@ -137,7 +137,7 @@ namespace TellaTo.Common.Geocoding
                                                                           "AddressDetails/Country/AdministrativeArea/SubAdministrativeArea/Locality/DependentLocality/Thoroughfare/ThoroughfareName"}, ""),
                                PremiseName = XDocumentHelper.GetValue(e.item, new[]{"AddressDetails/Country/AdministrativeArea/Locality/Thoroughfare/Premise/PremiseName", 
                                                                           "AddressDetails/Country/AdministrativeArea/Locality/DependentLocality/Thoroughfare/Premise/PremiseName", 
-                                                                          "AddressDetails/Country/AdministrativeArea/SubAdministrativeArea/Locality/Thoroughfare/Thoroughfare/Premise/PremiseName",
+                                                                          "AddressDetails/Country/AdministrativeArea/SubAdministrativeArea/Locality/Thoroughfare/Premise/PremiseName",
                                                                           "AddressDetails/Country/AdministrativeArea/SubAdministrativeArea/Locality/DependentLocality/Thoroughfare/Premise/PremiseName"}, ""),
                                PostalCodeNumber = XDocumentHelper.GetValue(e.item, new[]{"AddressDetails/Country/AdministrativeArea/Locality/PostalCode/PostalCodeNumber", 
                                                                           "AddressDetails/Country/AdministrativeArea/Locality/DependentLocality/PostalCode/PostalCodeNumber", 
@@ -174,7 +174,7 @@ namespace TellaTo.Common.Geocoding
             {
                 byte[] resultData = e.Result;
 
-                ASCIIEncoding encoding = new ASCIIEncoding();
+                UTF8Encoding encoding = new UTF8Encoding();
                 string geoDataXml = encoding.GetString(resultData);
 
                 // The original search text is not available in the handler, so these results carry
