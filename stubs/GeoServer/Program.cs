@@ -1,7 +1,6 @@
 // Stand-in for the maps geocoding service that GoogleGeoCoder downloads from: it answers
 // GET /maps/geo?q=ADDRESS&output=csv|kml&key=KEY from the places in gazetteer.txt.
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -50,7 +49,7 @@ namespace GeoServer
         {
             string query = context.Request.QueryString["q"] ?? "";
             string[] words = Words(query);
-            string[][] matches = places.Where(p => words.All(w => Words(p[0]).Contains(w, StringComparer.OrdinalIgnoreCase))).ToArray();
+            string[][] matches = places.Where(p => !words.Except(Words(p[0]), StringComparer.OrdinalIgnoreCase).Any()).ToArray();
 
             int status = words.Length == 0 ? 601
                          : string.IsNullOrEmpty(context.Request.QueryString["key"]) ? 610
