@@ -33,7 +33,7 @@ namespace TellaTo.Common.Geocoding
         /// <returns></returns>
         public IGeoData GetGeoData(string address)
         {
-            WebClient c = new WebClient();
+            WebClient webClient = new WebClient();
             var requestUri = new Uri("http://maps.google.com/");
 
             UriTemplate template = new UriTemplate("maps/geo?q={address}&output={output}&key={key}");
@@ -44,7 +44,7 @@ namespace TellaTo.Common.Geocoding
 
             // The csv reply is read as status, accuracy, latitude, longitude, for example
             // "200,8,51.5,-0.12". A reply with fewer than four fields throws on indexing.
-            string[] resultData = c.DownloadString(combinedUri).Split(',');
+            string[] resultData = webClient.DownloadString(combinedUri).Split(',');
 
             // A fixed "." separator makes parsing independent of the current culture. Otherwise
             // "51.5" could be misread where the culture uses a decimal comma.
