@@ -172,10 +172,7 @@ namespace TellaTo.Common.Geocoding
             // On a download error, the event is not raised at all.
             if (e.Error == null)
             {
-                byte[] resultData = e.Result;
-
-                UTF8Encoding encoding = new UTF8Encoding();
-                string geoDataXml = encoding.GetString(resultData);
+                string geoDataXml = Encoding.UTF8.GetString(e.Result);
 
                 // The original search text is not available in the handler, so these results carry
                 // an empty SearchAddress.
